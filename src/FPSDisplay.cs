@@ -1,0 +1,28 @@
+using UnityEngine;
+ 
+public class FpsDisplay : MonoBehaviour 
+{
+    float deltaTime = 0.0f;
+ 
+    void Update()
+    {
+        // Smoothed average giving the newest frame 10% weight: 16 ms average, then a 26 ms frame,
+        // gives 17 ms.
+        deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
+    }
+ 
+    void OnGUI()
+    {
+        int w = Screen.width, h = Screen.height;
+        GUIStyle style = new GUIStyle();
+        // Integer maths: label height and font are 2% of screen height, 20 px at 1000.
+        Rect rect = new Rect(0, 0, w, h * 2 / 100);
+        style.alignment = TextAnchor.UpperLeft;
+        style.fontSize = h * 2 / 100;
+        style.normal.textColor = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+        float msec = deltaTime * 1000.0f;
+        float fps = 1.0f / deltaTime;
+        string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
+        GUI.Label(rect, text, style);
+    }
+}

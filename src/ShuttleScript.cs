@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves at constant velocity; the receiving base destroys it on contact.
+/// </summary>
+public class ShuttleScript : MonoBehaviour {
+    public Vector3 vel=new Vector3(0,0,0);
+    public Transform mother;
+
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        transform.position += vel * Time.deltaTime;
+	}
+}

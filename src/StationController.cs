@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour: both Unity callbacks are empty.
+/// </summary>
+public class StationController : MonoBehaviour
+{
+	void Start(){}
+	void Update(){} 
+} 

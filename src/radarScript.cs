@@ -1,0 +1,105 @@
+using UnityEngine;
+
+/// <summary>
+/// Trigger on a child of a ship that retargets its parent EnemyScript as things enter and leave
+/// range.
+/// </summary>
+public class radarScript : MonoBehaviour {
+
+    EnemyScript ES;
+	void Start () {
+	    ES = transform.parent.GetComponent<EnemyScript>();
+	}
+	
+	void Update () {
+	
+	}
+    void OnTriggerEnter(Collider other)      
+    {
+        string balbes = other.tag;
+        Transform hitted = other.transform;
+
+        // work with child colliders.
+        if (balbes == "body")
+        {
+            // Climbs from the hit collider's parent each time, so the second check repeats the
+            // first instead of going up two levels.
+            balbes = other.transform.parent.tag;
+            hitted = other.transform.parent.transform;
+        }
+        if (balbes == "body")
+        {
+            balbes = other.transform.parent.tag;
+            hitted = other.transform.parent.transform;
+        }
+        //jast carefully research first range
+            if (ES.model <= 2){
+		if (ES.target!=null)
+            {
+                if (balbes == "ship")
+                {
+                    if ((transform.position - ES.target.position).magnitude > (transform.position - hitted.position).magnitude)
+                    {
+                         ES.target = hitted;
+                    }
+
+                }
+                if (balbes == "enemy")
+                {
+                    ES.target = hitted;
+
+                }
+            }
+            }
+
+
+            else
+
+                if (ES.target != null)
+                    {
+                    // For allies the closer-check is overridden by the unconditional branch below,
+                    // so any entering "enemy" becomes the target.
+                    if (balbes == "enemy")
+                    {
+                        if ((transform.position - ES.target.position).magnitude > (transform.position - hitted.position).magnitude)
+                        {
+                            ES.target = hitted;
+                        }
+                        
+
+                    }
+                    if (balbes == "enemy")
+                    {
+                        ES.target = hitted;
+
+                    }
+                    }
+
+
+       
+    }
+    void OnTriggerExit(Collider other)
+    {
+        string balbes = other.tag;
+        Transform hitted = other.transform;
+
+        // work with child colliders.
+        if (balbes == "body")
+        {
+            balbes = other.transform.parent.tag;
+            hitted = other.transform.parent.transform;
+        }
+        if (balbes == "body")
+        {
+            balbes = other.transform.parent.tag;
+            hitted = other.transform.parent.transform;
+        }
+
+        // Losing the current target drops it to null, letting Update pick a new one.
+        if (ES.target!=null && ES.target.GetInstanceID()==hitted.GetInstanceID())
+        {
+            ES.target = null;
+        }
+
+    }
+}
