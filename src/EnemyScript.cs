@@ -230,7 +230,8 @@ public class EnemyScript : MonoBehaviour {
         if (animspawn)
         {
             // animtime goes 4 to 0 in about 0.57 s; offset is animtime*20, so 80 units to 0.
-            animtime-=Time.deltaTime*7;
+            // On leaving it goes back up to 4, so the ship flies 80 units out.
+            animtime+=Time.deltaTime*(goaway ? 7 : -7);
             if (model < 3)
             {
                 transform.position = startpos + new Vector3(0f,0f,(animtime*20));
@@ -241,8 +242,6 @@ public class EnemyScript : MonoBehaviour {
             }
             if (goaway)
             {
-                // On leaving, animtime keeps decreasing, so animtime >= 4 is reached only if it
-                // was reset; otherwise the ship keeps drifting.
                 if (animtime >= 4)
                 {
                     Destroy(gameObject);

@@ -40,6 +40,15 @@ static class Play
         return output.ToString().Replace("\r", "");
     }
 
+    /// <summary>A ship of that model from the enemy prefab, held where it is put (EnemyScript.stopIt).</summary>
+    public static EnemyScript Spawn(int model, Vector3 at)
+    {
+        EnemyScript ship = Object.Instantiate(One<SkillScript>().enemyPrefab, at, new Quaternion()).GetComponent<EnemyScript>();
+        ship.changeModel(model);
+        ship.stopIt();
+        return ship;
+    }
+
     public static T One<T>() where T : Component => Object.FindObjectOfType<T>();
 
     public static T[] All<T>() where T : Component => Object.FindObjectsOfType<T>();
