@@ -129,7 +129,8 @@ namespace UnityEngine
                 }
             foreach (var pair in now.Where(p => !touching.Contains(p)))
                 Send(pair, "OnTriggerEnter");
-            foreach (var pair in touching.Where(p => !now.Contains(p) && colliders.Contains(p.Item1) && colliders.Contains(p.Item2)))
+            var present = new HashSet<Collider>(colliders);
+            foreach (var pair in touching.Where(p => !now.Contains(p) && present.Contains(p.Item1) && present.Contains(p.Item2)))
                 Send(pair, "OnTriggerExit");
             touching = now;
         }

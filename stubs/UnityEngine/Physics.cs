@@ -4,11 +4,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool isTrigger;
 
-        internal virtual void Bounds(out Vector3 min, out Vector3 max) => min = max = transform.position;
+        internal abstract void Bounds(out Vector3 min, out Vector3 max);
 
         internal bool Overlaps(Collider other)
         {
