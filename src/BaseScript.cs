@@ -63,7 +63,7 @@ public class BaseScript : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-        if(other.tag=="shuttle" && transform.GetInstanceID()!=other.GetComponent<ShuttleScript>().GetInstanceID())
+        if(other.tag=="shuttle" && transform.GetInstanceID()!=other.GetComponent<ShuttleScript>().mother.GetInstanceID())
         {
             Destroy(other.gameObject);
             resources += 5;

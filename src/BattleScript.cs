@@ -45,6 +45,7 @@ public class BattleScript : MonoBehaviour {
 
         allowShield.gameObject.SetActive(false);
         gamewin.gameObject.SetActive(true);
+        run = false;
 
     }
     private void lose()
@@ -66,6 +67,7 @@ public class BattleScript : MonoBehaviour {
 
 
         print("lol you died");
+        run = false;
 
     }
 
@@ -95,13 +97,12 @@ public class BattleScript : MonoBehaviour {
             allowShield.localScale = new Vector3((Mathf.Min(allowShieldHP, 130))/100,(Mathf.Min(allowShieldHP, 130))/100,1);
             enemyShield.localScale = new Vector3((Mathf.Min(enemyShieldHP, 130))/100,(Mathf.Min(enemyShieldHP, 130))/100,1);
 
-            // Both checks run every frame while run stays true, so lose() or win() repeats each
-            // frame.
+            // lose() or win() clears run, so the battle ends once, with one end screen.
             if (allowShieldHP <= 0 || ship.hp<=0)
             {
                 lose();
             }
-            if (enemyShieldHP <= 0)
+            else if (enemyShieldHP <= 0)
             {
                 win();
             }

@@ -338,8 +338,8 @@ public class EnemyScript : MonoBehaviour {
             if (target == null)
             {
                 toNotEnemy();
-            	// Overwrites whatever toNotEnemy found with the player ship; throws if no "ship"
-            	// exists.
+            	// With no ally or base left, the player ship; throws if no "ship" exists.
+            	if (target == null)
             	target = GameObject.FindGameObjectWithTag("ship").transform;
         }
         }

@@ -28,7 +28,7 @@ public class MainBaseScript : MonoBehaviour {
     void OnTriggerEnter(Collider other)
     {
         // Each delivered shuttle is worth 5 credits, equal to the default ShuttleCapacity.
-        if (other.tag == "shuttle" && transform.GetInstanceID() != other.GetComponent<ShuttleScript>().GetInstanceID())
+        if (other.tag == "shuttle" && transform.GetInstanceID() != other.GetComponent<ShuttleScript>().mother.GetInstanceID())
         {
             Destroy(other.gameObject);
             resources += 5;

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Waves start every 20 seconds, each with perWave two higher; spawning then ticks every cd seconds
-/// until i exceeds perWave*2.
+/// Waves start every 20 seconds, each raising perWave by two; spawning then ticks every cd seconds
+/// until i exceeds perWave*2, when next() readies the next wave: n up, i and perWave back to 0 and
+/// a tick every frame.
 /// </summary>
 public class SpawnerScript : MonoBehaviour
 {
@@ -20,7 +21,7 @@ public class SpawnerScript : MonoBehaviour
 
 	void next(){n++; cd = 0.001f; i=0;perWave = 0;}
 	void spawn(int model){
-		Instantiate(target,transform.position + new Vector3(Random.Range(0,point.position.x),0,Random.Range(0,point.position.z)),new Quaternion()).GetComponent<EnemyScript>().changeModel(model);
+		Instantiate(target,transform.position + new Vector3(Random.Range(0,point.position.x),0,Random.Range(0,point.position.z)),Quaternion.identity).GetComponent<EnemyScript>().changeModel(model);
 
 	}
 	
@@ -36,7 +37,7 @@ public class SpawnerScript : MonoBehaviour
 			if(perWave*n%5==0&&n>6){spawn(2);}
 			i++;
 		}
-		if (i>perWave*2){spawnb=false;} 
+		if (i>perWave*2){spawnb=false;next();} 
 		if(waveCD>waveCDTotal){
 			perWave+=2;
 			waveCD=0;

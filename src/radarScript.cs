@@ -22,15 +22,15 @@ public class radarScript : MonoBehaviour {
         // work with child colliders.
         if (balbes == "body")
         {
-            // Climbs from the hit collider's parent each time, so the second check repeats the
-            // first instead of going up two levels.
+            // Each check climbs one level, so a collider up to two levels below its tagged root
+            // counts as that root.
             balbes = other.transform.parent.tag;
             hitted = other.transform.parent.transform;
         }
         if (balbes == "body")
         {
-            balbes = other.transform.parent.tag;
-            hitted = other.transform.parent.transform;
+            balbes = hitted.parent.tag;
+            hitted = hitted.parent.transform;
         }
         //jast carefully research first range
             if (ES.model <= 2){
@@ -91,8 +91,8 @@ public class radarScript : MonoBehaviour {
         }
         if (balbes == "body")
         {
-            balbes = other.transform.parent.tag;
-            hitted = other.transform.parent.transform;
+            balbes = hitted.parent.tag;
+            hitted = hitted.parent.transform;
         }
 
         // Losing the current target drops it to null, letting Update pick a new one.

@@ -19,6 +19,11 @@ public class FightTests
         float before = wave.Sum(e => (e.transform.position - home.position).magnitude);
         Play.Type("wait 1");
         Assert.True(wave.Sum(e => (e.transform.position - home.position).magnitude) < before - 10);
+
+        Play.Type("wait 20");
+        Assert.Equal(16, Play.All<EnemyScript>().Length);
+        Play.Type("wait 100");
+        Assert.Contains(Play.All<EnemyScript>(), e => e.model == 1);
     }
 
     [Fact]

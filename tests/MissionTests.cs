@@ -20,6 +20,12 @@ public class MissionTests
         Play.Type("wait 2.5");
         Assert.Equal(110, Bank.resources);
         Assert.Equal(25 + 10 * 4.5 - 10, home.resources, 0);
+
+        Play.Type("wait 0.6");
+        ShuttleScript own = Play.All<ShuttleScript>().Single();
+        own.transform.position = home.transform.position;
+        Play.Type("wait 0.1");
+        Assert.False(own == null);
     }
 
     [Fact]
@@ -83,7 +89,9 @@ public class MissionTests
         Play.Start("Mission 0");
         BattleScript battle = Play.One<BattleScript>();
         Play.One<ShipScript>().hp = 0;
-        Assert.Contains("\nGame over\n", Play.Type("wait 0.1"));
+        string shown = Play.Type("wait 0.1");
+        Assert.Contains("\nGame over\n", shown);
+        Assert.Single(shown.Split('\n'), line => line == "lol you died");
         Assert.True(battle.allowShip.gameObject.activeSelf);
 
         Play.Start("Mission 0");
