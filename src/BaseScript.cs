@@ -83,9 +83,9 @@ public class BaseScript : MonoBehaviour {
         if (coolDown <= 0)
         {
             // Spawns 2 units above the base, facing the main base.
-            Component shuttlet = Instantiate(ShuttlePrefab, transform.position + new Vector3(0, -2, 0), Quaternion.LookRotation(mainBase.position - transform.position));
-            shuttlet.GetComponent<ShuttleScript>().vel = (mainBase.position - new Vector3(0, -2, 0) - transform.position).normalized*10;
-            shuttlet.GetComponent<ShuttleScript>().mother = transform;
+            Component shuttle = Instantiate(ShuttlePrefab, transform.position + new Vector3(0, -2, 0), Quaternion.LookRotation(mainBase.position - transform.position));
+            shuttle.GetComponent<ShuttleScript>().vel = (mainBase.position - new Vector3(0, -2, 0) - transform.position).normalized*10;
+            shuttle.GetComponent<ShuttleScript>().mother = transform;
             // Deducted only when a shuttle actually launches; the cooldown gate can leave
             // resources above capacity.
             resources -= ShuttleCapacity;

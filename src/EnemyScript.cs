@@ -69,13 +69,13 @@ public class EnemyScript : MonoBehaviour {
         if (model == 0)
         {
             changeModel(0);
-            GameObject tmp = GameObject.FindGameObjectWithTag("base");
-            if (tmp == null)
+            GameObject firstBase = GameObject.FindGameObjectWithTag("base");
+            if (firstBase == null)
             {
                 target  =  GameObject.FindGameObjectWithTag("ship").transform;
             }
             else
-                target = tmp.transform;
+                target = firstBase.transform;
         }
 
 	}
@@ -205,16 +205,16 @@ public class EnemyScript : MonoBehaviour {
         }
 
         // and base
-        foreach (GameObject basee in GameObject.FindGameObjectsWithTag("base"))
+        foreach (GameObject asteroidBase in GameObject.FindGameObjectsWithTag("base"))
         {
-            float curDist = (transform.position - basee.transform.position).magnitude;
+            float curDist = (transform.position - asteroidBase.transform.position).magnitude;
 
 
             if (curDist < minDist)
             {
 
                 minDist = curDist;
-                curTarget = basee.transform;
+                curTarget = asteroidBase.transform;
                 findedTarget = true;
             }
 

@@ -21,11 +21,11 @@ public class SkillScript : MonoBehaviour {
         // The price is read from the credit column of the allied model's row.
         float credits=enemyPrefab.GetComponent<EnemyScript>().models[3,4];
 
-        GameObject[] anenemy = GameObject.FindGameObjectsWithTag("enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
 
         // FindGameObjectsWithTag returns an empty array rather than null, so spawning is allowed
         // with no enemies present.
-        if (MBS.resources >= credits && anenemy!=null)
+        if (MBS.resources >= credits && enemies!=null)
         {
 
             bool findedTarget = false;
@@ -33,7 +33,7 @@ public class SkillScript : MonoBehaviour {
             float minDist = 99999;
 
             // cycle to find nearest ship
-            foreach (GameObject ship in anenemy)
+            foreach (GameObject ship in enemies)
             {
                 float curDist = (cursorPos - ship.transform.position).magnitude;
 
@@ -52,14 +52,14 @@ public class SkillScript : MonoBehaviour {
             // Paid before spawning; with no enemies the ally has no target and its Update
             // immediately refunds and leaves.
             MBS.resources -= credits;
-            Vector3 sc = cursorPos;
+            Vector3 spawnPoint = cursorPos;
             // Spawns on the y = 0 plane that ships are kept on.
-            sc.y = 0;
-            EnemyScript sh = Instantiate(enemyPrefab, sc, new Quaternion()).GetComponent<EnemyScript>();
-            sh.changeModel(3);
+            spawnPoint.y = 0;
+            EnemyScript ally = Instantiate(enemyPrefab, spawnPoint, new Quaternion()).GetComponent<EnemyScript>();
+            ally.changeModel(3);
             if (findedTarget)
             {
-                sh.target = curTarget;
+                ally.target = curTarget;
             }
 
         }
@@ -69,9 +69,9 @@ public class SkillScript : MonoBehaviour {
     {
         float credits=enemyPrefab.GetComponent<EnemyScript>().models[4,4];
 
-        GameObject[] anenemy = GameObject.FindGameObjectsWithTag("enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
 
-        if (MBS.resources >= credits && anenemy!=null)
+        if (MBS.resources >= credits && enemies!=null)
         {
 
             bool findedTarget = false;
@@ -79,7 +79,7 @@ public class SkillScript : MonoBehaviour {
             float minDist = 99999;
 
             // cycle to find nearest ship
-            foreach (GameObject ship in anenemy)
+            foreach (GameObject ship in enemies)
             {
                 float curDist = (cursorPos - ship.transform.position).magnitude;
 
@@ -96,13 +96,13 @@ public class SkillScript : MonoBehaviour {
 
 
             MBS.resources -= credits;
-            Vector3 sc = cursorPos;
-            sc.y = 0;
-            EnemyScript sh = Instantiate(enemyPrefab, sc, new Quaternion()).GetComponent<EnemyScript>();
-            sh.changeModel(4);
+            Vector3 spawnPoint = cursorPos;
+            spawnPoint.y = 0;
+            EnemyScript ally = Instantiate(enemyPrefab, spawnPoint, new Quaternion()).GetComponent<EnemyScript>();
+            ally.changeModel(4);
             if (findedTarget)
             {
-                sh.target = curTarget;
+                ally.target = curTarget;
             }
 
         }
@@ -112,9 +112,9 @@ public class SkillScript : MonoBehaviour {
     {
         float credits=enemyPrefab.GetComponent<EnemyScript>().models[5,4];
 
-        GameObject[] anenemy = GameObject.FindGameObjectsWithTag("enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
 
-        if (MBS.resources >= credits && anenemy!=null)
+        if (MBS.resources >= credits && enemies!=null)
         {
 
             bool findedTarget = false;
@@ -122,7 +122,7 @@ public class SkillScript : MonoBehaviour {
             float minDist = 99999;
 
             // cycle to find nearest ship
-            foreach (GameObject ship in anenemy)
+            foreach (GameObject ship in enemies)
             {
                 float curDist = (cursorPos - ship.transform.position).magnitude;
 
@@ -139,13 +139,13 @@ public class SkillScript : MonoBehaviour {
 
 
             MBS.resources -= credits;
-            Vector3 sc = cursorPos;
-            sc.y = 0;
-            EnemyScript sh = Instantiate(enemyPrefab, sc, new Quaternion()).GetComponent<EnemyScript>();
-            sh.changeModel(5);
+            Vector3 spawnPoint = cursorPos;
+            spawnPoint.y = 0;
+            EnemyScript ally = Instantiate(enemyPrefab, spawnPoint, new Quaternion()).GetComponent<EnemyScript>();
+            ally.changeModel(5);
             if (findedTarget)
             {
-                sh.target = curTarget;
+                ally.target = curTarget;
             }
 
         }

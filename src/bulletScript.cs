@@ -55,47 +55,47 @@ public class bulletScript : MonoBehaviour {
 	}
     void OnTriggerEnter(Collider other)
     {
-        string balbes = other.tag;
+        string hitTag = other.tag;
         Transform hitted = other.transform;
         
         // work with child colliders.
-        if (balbes == "body")
+        if (hitTag == "body")
         {
             // A collider tagged "body" is a child part; climb up to two parents to reach the
             // tagged owner.
-            balbes = hitted.parent.tag;
+            hitTag = hitted.parent.tag;
             hitted = hitted.parent.transform;
         }
-        if (balbes == "body")
+        if (hitTag == "body")
         {
-            balbes = hitted.parent.tag;
+            hitTag = hitted.parent.tag;
             hitted = hitted.parent.transform;
         }
         
-        print(balbes);
+        print(hitTag);
         //take dmg if everything ok
         
 
-        if (balbes != motherTag)
+        if (hitTag != motherTag)
         {
- 	      if (balbes == "ship")
+ 	      if (hitTag == "ship")
             {
                 Destroy(gameObject);
                 hitted.GetComponent<ShipScript>().hp -= dmg;
 
             }
-	      if (balbes == "enemy")
+	      if (hitTag == "enemy")
             {
                 Destroy(gameObject);
                 hitted.GetComponent<EnemyScript>().hp -= dmg;
 
             }
-        if (balbes == "shipNPC")
+        if (hitTag == "shipNPC")
             {
                 Destroy(gameObject);
                 hitted.GetComponent<EnemyScript>().hp -= dmg;
             }
-        if (balbes == "base")
+        if (hitTag == "base")
             {
                 Destroy(gameObject);
                 hitted.GetComponent<BaseScript>().hp -= dmg;

@@ -16,27 +16,27 @@ public class radarScript : MonoBehaviour {
 	}
     void OnTriggerEnter(Collider other)      
     {
-        string balbes = other.tag;
+        string hitTag = other.tag;
         Transform hitted = other.transform;
 
         // work with child colliders.
-        if (balbes == "body")
+        if (hitTag == "body")
         {
             // Each check climbs one level, so a collider up to two levels below its tagged root
             // counts as that root.
-            balbes = other.transform.parent.tag;
+            hitTag = other.transform.parent.tag;
             hitted = other.transform.parent.transform;
         }
-        if (balbes == "body")
+        if (hitTag == "body")
         {
-            balbes = hitted.parent.tag;
+            hitTag = hitted.parent.tag;
             hitted = hitted.parent.transform;
         }
         //jast carefully research first range
             if (ES.model <= 2){
 		if (ES.target!=null)
             {
-                if (balbes == "ship")
+                if (hitTag == "ship")
                 {
                     if ((transform.position - ES.target.position).magnitude > (transform.position - hitted.position).magnitude)
                     {
@@ -44,7 +44,7 @@ public class radarScript : MonoBehaviour {
                     }
 
                 }
-                if (balbes == "enemy")
+                if (hitTag == "enemy")
                 {
                     ES.target = hitted;
 
@@ -59,7 +59,7 @@ public class radarScript : MonoBehaviour {
                     {
                     // For allies the closer-check is overridden by the unconditional branch below,
                     // so any entering "enemy" becomes the target.
-                    if (balbes == "enemy")
+                    if (hitTag == "enemy")
                     {
                         if ((transform.position - ES.target.position).magnitude > (transform.position - hitted.position).magnitude)
                         {
@@ -68,7 +68,7 @@ public class radarScript : MonoBehaviour {
                         
 
                     }
-                    if (balbes == "enemy")
+                    if (hitTag == "enemy")
                     {
                         ES.target = hitted;
 
@@ -80,18 +80,18 @@ public class radarScript : MonoBehaviour {
     }
     void OnTriggerExit(Collider other)
     {
-        string balbes = other.tag;
+        string hitTag = other.tag;
         Transform hitted = other.transform;
 
         // work with child colliders.
-        if (balbes == "body")
+        if (hitTag == "body")
         {
-            balbes = other.transform.parent.tag;
+            hitTag = other.transform.parent.tag;
             hitted = other.transform.parent.transform;
         }
-        if (balbes == "body")
+        if (hitTag == "body")
         {
-            balbes = hitted.parent.tag;
+            hitTag = hitted.parent.tag;
             hitted = hitted.parent.transform;
         }
 
