@@ -373,7 +373,7 @@ public class EnemyScript : MonoBehaviour {
 	void atack()
 	{
         // Never fires at the player ship by this path; a null target here would throw.
-        if (cooldown < 0 && target.transform.tag != "ship")
+        if (cooldown < 0 && target.tag != "ship")
         {
             Component bullet = Instantiate(bulletPrefab, transform.position, Quaternion.LookRotation(target.position - transform.position));
             bulletScript sc = bullet.GetComponent<bulletScript>();

@@ -11,10 +11,8 @@ public class GameLoading: MonoBehaviour
         // The level name comes from Global, set by the menu before loading this scene.
         async = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(Global.levelName);
         while (!async.isDone){
-            float p = async.progress * 110f;
-            pRounded = Mathf.RoundToInt(p);
-            string pStr = pRounded.ToString();
-            Debug.Log("Прогресс загрузки: " + pStr + " %.");
+            pRounded = Mathf.RoundToInt(async.progress * 110f);
+            Debug.Log("Прогресс загрузки: " + pRounded + " %.");
             // Waits one frame per pass, so progress is logged every frame until loading finishes.
             yield return true;
         }

@@ -64,12 +64,12 @@ public class bulletScript : MonoBehaviour {
             // A collider tagged "body" is a child part; climb up to two parents to reach the
             // tagged owner.
             hitTag = hitted.parent.tag;
-            hitted = hitted.parent.transform;
+            hitted = hitted.parent;
         }
         if (hitTag == "body")
         {
             hitTag = hitted.parent.tag;
-            hitted = hitted.parent.transform;
+            hitted = hitted.parent;
         }
         
         print(hitTag);

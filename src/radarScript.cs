@@ -25,12 +25,12 @@ public class radarScript : MonoBehaviour {
             // Each check climbs one level, so a collider up to two levels below its tagged root
             // counts as that root.
             hitTag = other.transform.parent.tag;
-            hitted = other.transform.parent.transform;
+            hitted = other.transform.parent;
         }
         if (hitTag == "body")
         {
             hitTag = hitted.parent.tag;
-            hitted = hitted.parent.transform;
+            hitted = hitted.parent;
         }
         //jast carefully research first range
             if (ES.model <= 2){
@@ -87,12 +87,12 @@ public class radarScript : MonoBehaviour {
         if (hitTag == "body")
         {
             hitTag = other.transform.parent.tag;
-            hitted = other.transform.parent.transform;
+            hitted = other.transform.parent;
         }
         if (hitTag == "body")
         {
             hitTag = hitted.parent.tag;
-            hitted = hitted.parent.transform;
+            hitted = hitted.parent;
         }
 
         // Losing the current target drops it to null, letting Update pick a new one.
