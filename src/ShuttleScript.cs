@@ -4,7 +4,7 @@ using UnityEngine;
 /// Moves at constant velocity; the receiving base destroys it on contact.
 /// </summary>
 public class ShuttleScript : MonoBehaviour {
-    public Vector3 vel=new Vector3(0,0,0);
+    public Vector3 vel=Vector3.zero;
     public Transform mother;
 
 

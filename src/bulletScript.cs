@@ -5,7 +5,7 @@ using UnityEngine;
 /// shooter's tag.
 /// </summary>
 public class bulletScript : MonoBehaviour {
-    public Vector3 vel = new Vector3(0,0,0);
+    public Vector3 vel = Vector3.zero;
     float TTL=2;
     public int model;
     public float dmg;
