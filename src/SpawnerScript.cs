@@ -30,8 +30,8 @@ public class SpawnerScript : MonoBehaviour
 		time+= Time.deltaTime;
 		if(time>cd&&spawning){
 			time=0;
-			// With wavesDone at 0 the product is 0, so kind 0 spawns each tick; kinds 1 and 2 need wavesDone above
-			// 3 and 6.
+			// With wavesDone at 0 the product is 0, so kind 0 spawns each tick; kinds 1 and 2 need
+			// wavesDone above 3 and 6.
 			if(perWave*wavesDone%2==0){spawn(0);}
 			if(perWave*wavesDone%3==0&&wavesDone>3){spawn(1);}
 			if(perWave*wavesDone%5==0&&wavesDone>6){spawn(2);}
